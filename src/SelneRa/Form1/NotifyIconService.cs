@@ -1,0 +1,69 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SelneRa.Form1
+{
+    /// <summary>
+    /// Holds a single static tray icon. ShowBalloonTip works only while Enabled is true.
+    /// </summary>
+    class NotifyIconService
+    {
+        #region Свойства _______________________________________________
+
+        private static Action lastCallback;
+        private static System.Windows.Forms.NotifyIcon notifyIcon1;
+
+        static private bool _enabled = false;
+        static public bool Enabled
+        {
+            get
+            {
+                return _enabled;
+            }
+            set
+            {
+                // Repeated assignment of the same value neither creates a second icon nor disposes
+                // the existing one.
+                if (_enabled == value) 
+                    return; 
+                _enabled = value;
+                if (_enabled)
+                {
+                    notifyIcon1 = new System.Windows.Forms.NotifyIcon()
+                    {
+                        Visible = true,
+                        Icon = System.Drawing.SystemIcons.Information,
+                        BalloonTipTitle = "Inventor Add-in",
+                        BalloonTipText = "Add-in успешно загружен!"
+                    };
+                }
+                else
+                {
+                    // Disposing the icon removes it from the tray; the field is then cleared so
+                    // ShowBalloonTip throws instead of using a disposed icon.
+                    notifyIcon1?.Dispose();
+                    notifyIcon1 = null;
+                }
+
+            }
+        }
+
+        #endregion _____________________________________________________ 
+
+        public static void ShowBalloonTip(
+            int timeout,
+            string tipTitle,
+            string tipText,
+            ToolTipIcon tipIcon,
+            Action callback = null) // Добавляем опциональный параметр
+
+        {
+            if (notifyIcon1 == null)
+                throw new Exception("notifyIcon1 is null");
+            // Only the most recent callback is kept; showing a new tip replaces the previous one.
+            lastCallback = callback;
+            notifyIcon1.ShowBalloonTip(timeout, tipTitle, tipText, tipIcon);
+        }
+    }
+}
