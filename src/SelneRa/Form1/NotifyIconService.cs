@@ -37,6 +37,7 @@ namespace SelneRa.Form1
                         BalloonTipTitle = "Inventor Add-in",
                         BalloonTipText = "Add-in успешно загружен!"
                     };
+                    notifyIcon1.BalloonTipClicked += (sender, e) => lastCallback?.Invoke();
                 }
                 else
                 {
@@ -61,7 +62,8 @@ namespace SelneRa.Form1
         {
             if (notifyIcon1 == null)
                 throw new Exception("notifyIcon1 is null");
-            // Only the most recent callback is kept; showing a new tip replaces the previous one.
+            // Only the most recent callback is kept and called on a click of the balloon; showing a
+            // new tip replaces the previous one.
             lastCallback = callback;
             notifyIcon1.ShowBalloonTip(timeout, tipTitle, tipText, tipIcon);
         }

@@ -133,12 +133,12 @@ namespace SelneRa.Forms
             });
         }
 
-        private void Service_HistorySave_LastResponseText_Change(string obj)
+        private void Service_HistorySave_LastResponseText_Change()
         {
             textBoxResponse_update();
         }
 
-        private void Service_HistorySave_LastRequestText_Change(string obj)
+        private void Service_HistorySave_LastRequestText_Change()
         {
             textBoxReqeust_update();
         }

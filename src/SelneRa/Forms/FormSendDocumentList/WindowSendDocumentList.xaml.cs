@@ -44,8 +44,8 @@ namespace SelneRa.Forms.FormSendDocumentList
         }
 
         /// <summary>
-        /// Not wired in the XAML shown, so the debug checkbox state is saved only where this is
-        /// attached elsewhere.
+        /// Wired to both Checked and Unchecked in the XAML, so each change of the debug checkbox is
+        /// saved.
         /// </summary>
         private void CheckBoxDebug_CheckStateChanged(object sender, EventArgs e)
         {

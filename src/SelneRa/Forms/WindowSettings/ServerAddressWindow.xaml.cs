@@ -66,7 +66,7 @@ public partial class ServerAddressWindow : Window
 
     private void buttonTestConnection_Click(object sender, System.Windows.RoutedEventArgs e)
     {
-
+        ((ServerAddressViewModel)DataContext).TestConnectionCommand.Execute(null);
     }
 
     private void buttonSave_Click(object sender, System.Windows.RoutedEventArgs e)
