@@ -43,7 +43,7 @@ namespace GrpcServiceCalbetoInventor
         [GeneratedCode("protoc", null)]
         public static MessageDescriptor Descriptor
         {
-            get { return GreetReflection.Descriptor.MessageTypes[10]; }
+            get { return GreetReflection.Descriptor.MessageTypes[0]; }
         }
 
         [DebuggerNonUserCode]
@@ -367,7 +367,7 @@ namespace GrpcServiceCalbetoInventor
         [GeneratedCode("protoc", null)]
         public static MessageDescriptor Descriptor
         {
-            get { return GreetReflection.Descriptor.MessageTypes[11]; }
+            get { return GreetReflection.Descriptor.MessageTypes[1]; }
         }
 
         [DebuggerNonUserCode]
