@@ -1,0 +1,93 @@
+using SelneRa.Forms;
+using SelneRa.LongStorage;
+using SelneRa.MyGrpc;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SelneRa.Tests
+{
+    /// <summary>
+    /// The send-documents screen of the earlier version, opened under Xvfb with the add-in active.
+    /// </summary>
+    public class SendDocumentsTests : ActivatedAddIn
+    {
+        private readonly Form_SendDocumentsSettings form = new Form_SendDocumentsSettings();
+        private readonly TextBox request;
+        private readonly TextBox response;
+
+        public SendDocumentsTests()
+        {
+            form.Show();
+            var textBoxes = form.Controls.OfType<TextBox>().ToList();
+            request = textBoxes[0];
+            response = textBoxes[1];
+        }
+
+        public override void Dispose()
+        {
+            form.Dispose();
+            // The form never leaves the service's static events, as written. Where .NET does nothing
+            // for a disposed form, Mono's Invoke throws, so the test detaches it.
+            foreach (var name in new[] { "LastRequestText_Change", "LastResponseText_Change" })
+                typeof(Service_HistorySave).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            base.Dispose();
+        }
+
+        private void Click(string text)
+        {
+            form.Controls.OfType<Button>().Single(b => b.Text == text).PerformClick();
+        }
+
+        [Fact]
+        public void Send_ShowsTheOpenDocumentsAndTheServersAnswer_AndTheEmptySendRemovesThem()
+        {
+            var frame = inventor.Documents.Open("/docs/Рама.iam");
+            inventor.Documents.Open("/docs/Деталь.ipt", false);
+
+            Click("button_Send");
+            TestSetup.PumpUntil(() => response.Text.Contains("Принято: 2"));
+            Assert.Equal("Активные:\r\n    /docs/Рама.iam\r\nПассивные:\r\n    /docs/Деталь.ipt\r\n", request.Text);
+            Assert.Contains("Добавлены:\r\n    /docs/Рама.iam\r\n    /docs/Деталь.ipt\r\n", response.Text);
+
+            frame.Close();
+            Click("button_Send");
+            TestSetup.PumpUntil(() => response.Text.Contains("Принято: 1"));
+            Assert.Contains("Удалены:\r\n    /docs/Рама.iam\r\n", response.Text);
+
+            Click("button_RequestClear");
+            TestSetup.PumpUntil(() => response.Text.Contains("Принято: 0"));
+            Assert.Equal("Активные:\r\nПассивные:\r\n", request.Text);
+            Assert.Contains("Удалены:\r\n    /docs/Деталь.ipt\r\n", response.Text);
+        }
+
+        [Fact]
+        public void DebugCheckbox_IsSaved_AndShowsTheFullJson()
+        {
+            inventor.Documents.Open("/docs/Рама.iam");
+            form.Controls.OfType<CheckBox>().Single(c => c.Text.StartsWith("Debug")).CheckState = CheckState.Checked;
+            Assert.True(MySettings.appSettings.Form_checkBoxDebug);
+
+            Click("button_Send");
+            TestSetup.PumpUntil(() => response.Text.Contains("\"countOk\""));
+            Assert.Contains("\"fullFileName\": \"/docs/Рама.iam\"", request.Text);
+        }
+
+        [Fact]
+        public void OtherUsersWithTheSameDocument_AreShown()
+        {
+            // Another user's Inventor session has the document open.
+            using (var client = new HttpClient())
+            {
+                var json = "{\"userName\": \"Другой\", \"activeDocuments\": [{\"fullFileName\": \"/docs/Общий.iam\"}]}";
+                client.PostAsync(TestSetup.ServerAddress + "/HistorySave", new StringContent(json)).Result.EnsureSuccessStatusCode();
+            }
+            inventor.Documents.Open("/docs/Общий.iam");
+
+            Click("button_Send");
+            TestSetup.PumpUntil(() => response.Text.Contains("Открыты у других:\r\n    /docs/Общий.iam: Другой\r\n"));
+        }
+    }
+}
