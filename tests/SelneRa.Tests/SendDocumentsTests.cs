@@ -2,8 +2,9 @@ using SelneRa.Forms;
 using SelneRa.LongStorage;
 using SelneRa.MyGrpc;
 using System.Linq;
-using System.Net.Http;
+using System.Net;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -79,11 +80,8 @@ namespace SelneRa.Tests
         public void OtherUsersWithTheSameDocument_AreShown()
         {
             // Another user's Inventor session has the document open.
-            using (var client = new HttpClient())
-            {
-                var json = "{\"userName\": \"Другой\", \"activeDocuments\": [{\"fullFileName\": \"/docs/Общий.iam\"}]}";
-                client.PostAsync(TestSetup.ServerAddress + "/HistorySave", new StringContent(json)).Result.EnsureSuccessStatusCode();
-            }
+            var json = "{\"userName\": \"Другой\", \"activeDocuments\": [{\"fullFileName\": \"/docs/Общий.iam\"}]}";
+            new WebClient { Encoding = Encoding.UTF8 }.UploadString(TestSetup.ServerAddress + "/HistorySave", json);
             inventor.Documents.Open("/docs/Общий.iam");
 
             Click("button_Send");
