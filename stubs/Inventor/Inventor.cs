@@ -35,8 +35,6 @@ namespace Inventor
         private readonly List<Document> documents = new();
         internal Documents(Application application) => this.application = application;
 
-        public int Count => documents.Count;
-
         /// <summary>Opens a document; a visible one gets a view and becomes the active document.</summary>
         public Document Open(string FullDocumentName, bool OpenVisible = true)
         {
@@ -97,14 +95,12 @@ namespace Inventor
         public ControlDefinitions ControlDefinitions { get; } = new ControlDefinitions();
     }
 
-    public class ControlDefinitions : List<ButtonDefinition>
+    public class ControlDefinitions
     {
         public ButtonDefinition AddButtonDefinition(string DisplayName, string InternalName, CommandTypesEnum Classification,
             object ClientId = null, string DescriptionText = "", string ToolTipText = "")
         {
-            var definition = new ButtonDefinition(DisplayName, InternalName);
-            Add(definition);
-            return definition;
+            return new ButtonDefinition(DisplayName);
         }
     }
 
@@ -112,14 +108,9 @@ namespace Inventor
 
     public class ButtonDefinition
     {
-        internal ButtonDefinition(string displayName, string internalName)
-        {
-            DisplayName = displayName;
-            InternalName = internalName;
-        }
+        internal ButtonDefinition(string displayName) => DisplayName = displayName;
 
         public string DisplayName { get; }
-        public string InternalName { get; }
         public event ButtonDefinitionSink_OnExecuteEventHandler OnExecute;
 
         /// <summary>Runs the command, as a click on its button does.</summary>
@@ -157,7 +148,7 @@ namespace Inventor
     {
         public RibbonPanel Add(string DisplayName, string InternalName, string ClientId)
         {
-            var panel = new RibbonPanel { DisplayName = DisplayName };
+            var panel = new RibbonPanel();
             Add(panel);
             return panel;
         }
@@ -165,7 +156,6 @@ namespace Inventor
 
     public class RibbonPanel
     {
-        public string DisplayName { get; internal set; }
         public CommandControls CommandControls { get; } = new CommandControls();
     }
 
