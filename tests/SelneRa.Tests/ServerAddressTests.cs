@@ -42,9 +42,11 @@ namespace SelneRa.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void FormServerIp_Test_StoresTheAddressAndShowsWhetherTheServerAnswers(bool serverRuns)
+        public void FormServerIp_Test_ShowsWhetherTheTypedServerAnswers_AndOnlySaveStoresIt(bool serverRuns)
         {
             var address = serverRuns ? TestSetup.ServerAddress : TestSetup.FreeLoopbackAddress();
+            var stored = serverRuns ? TestSetup.FreeLoopbackAddress() : TestSetup.ServerAddress;
+            MySettings.appSettings.ServerAddress = stored;
             using var form = new FormServerIp();
             form.Show();
             form.Controls.OfType<TextBox>().Single().Text = address;
@@ -54,6 +56,9 @@ namespace SelneRa.Tests
 
             Assert.StartsWith(serverRuns ? "Получилось подключиться" : "Не получилось подключиться", result.Text);
             Assert.Equal(serverRuns ? Color.Green : Color.Red, result.ForeColor);
+            Assert.Equal(stored, MySettings.appSettings.ServerAddress);
+
+            form.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
             Assert.Equal(address, MySettings.appSettings.ServerAddress);
         }
     }

@@ -59,13 +59,11 @@ namespace SelneRa.Forms
                 labelResult.Text = $"Тестирование: «{ip}»...";
                 labelResult.ForeColor = Color.Black;
 
-                // The typed address is written to settings before the call, so a test changes the
-                // stored server address even if the user then closes without saving.
-                SaveIpAddress(ip);
+                // The typed address is tested without being stored; only Save stores it.
                 // Sample calculation 5 × 10; only a reply with C equal to 50 counts as a working
                 // connection.
                 var grpcRequest = new Multiply_Request { A = 5, B = 10 };
-                var response = await GrpsOverJson.Multiply_Func_Json(grpcRequest);
+                var response = await GrpsOverJson.Multiply_Func_Json(grpcRequest, ip);
 
                 var test_response_c = response?.C ?? 999;
                 // A null response also fails here, because null is not equal to 50.
