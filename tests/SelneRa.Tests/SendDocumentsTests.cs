@@ -1,9 +1,7 @@
 using SelneRa.Forms;
 using SelneRa.LongStorage;
-using SelneRa.MyGrpc;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
@@ -30,10 +28,6 @@ namespace SelneRa.Tests
         public override void Dispose()
         {
             form.Dispose();
-            // The form never leaves the service's static events, as written. Where .NET does nothing
-            // for a disposed form, Mono's Invoke throws, so the test detaches it.
-            foreach (var name in new[] { "LastRequestText_Change", "LastResponseText_Change" })
-                typeof(Service_HistorySave).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             base.Dispose();
         }
 

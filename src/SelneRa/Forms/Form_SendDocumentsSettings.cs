@@ -39,6 +39,7 @@ namespace SelneRa.Forms
             this.Controls.Add(button_Send);
             this.Controls.Add(button_RequestClear);
             this.Controls.Add(button_testNotify);
+            this.Controls.Add(saveButton);
 
             button_Send.Click += button_Send_Click;
             button_RequestClear.Click += Button_RequestClear_Click;
@@ -46,7 +47,7 @@ namespace SelneRa.Forms
 
             button_testNotify.Click += Button_testNotify_Click;
 
-            // These are static events; this form subscribes here and never unsubscribes.
+            // These are static events; Dispose unsubscribes the form.
             Service_HistorySave.LastRequestText_Change += Service_HistorySave_LastRequestText_Change;
             Service_HistorySave.LastResponseText_Change += Service_HistorySave_LastResponseText_Change;
 
@@ -116,8 +117,8 @@ namespace SelneRa.Forms
                 textBoxReqeust_update();
                 textBoxResponse_update();
 
-                // Refresh is called from the pool thread here, not through Invoke.
-                this.Refresh();
+                // Refresh is marshalled to the UI thread as well.
+                Invoke(new Action(this.Refresh));
             });
         }
 
@@ -129,7 +130,7 @@ namespace SelneRa.Forms
                 textBoxReqeust_update();
                 textBoxResponse_update();
 
-                this.Refresh();
+                Invoke(new Action(this.Refresh));
             });
         }
 
@@ -205,6 +206,8 @@ namespace SelneRa.Forms
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            Service_HistorySave.LastRequestText_Change -= Service_HistorySave_LastRequestText_Change;
+            Service_HistorySave.LastResponseText_Change -= Service_HistorySave_LastResponseText_Change;
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -231,7 +234,7 @@ namespace SelneRa.Forms
 
             button_Send = new Button { Text = "button_Send", Left = 50, Top = 60, Width = 90 };
             button_RequestClear = new Button { Text = "button_RequestClear", Left = 150, Top = 60, Width = 90 };
-            saveButton = new Button { Text = "Save", Left = 250, Top = 60 };
+            saveButton = new Button { Text = "Save", Left = 350, Top = 60 };
 
 
             button_testNotify = new Button { Text = "TestNotify", Left = 250, Top = 60 };
