@@ -6,6 +6,7 @@ using SelneRa.MyInventor;
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -40,7 +41,7 @@ namespace SelneRa.Tests
     {
 
         [Fact]
-        public void Activation_AddsTheButtonsCapturesConsoleAndShowsNotifications_UntilDeactivated()
+        public void Activation_AddsTheButtonsCapturesConsoleAndShowsClickableNotifications_UntilDeactivated()
         {
             var buttons = inventor.UserInterfaceManager.Ribbons.SelectMany(r => r.RibbonTabs)
                 .SelectMany(t => t.RibbonPanels).SelectMany(p => p.CommandControls).Select(b => b.DisplayName);
@@ -54,7 +55,13 @@ namespace SelneRa.Tests
             Assert.Contains("строка в консоли", ConsoleCapturer.textWriter0.GetText());
             Assert.True(changes > 0);
 
-            InventorHandler.ShowBalloonTip(3000, "Проверка!", "Проверка вызова оповещения.", ToolTipIcon.Info, () => { });
+            var clicked = false;
+            InventorHandler.ShowBalloonTip(3000, "Проверка!", "Проверка вызова оповещения.", ToolTipIcon.Info, () => clicked = true);
+            // The user clicks the balloon, which Mono shows as a form of its own.
+            TestSetup.PumpUntil(() => System.Windows.Forms.Application.OpenForms.Count > 0);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(System.Windows.Forms.Application.OpenForms[0], new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            TestSetup.PumpUntil(() => clicked);
 
             addIn.Deactivate();
             Assert.Throws<Exception>(() => InventorHandler.ShowBalloonTip(3000, "Проверка!", "", ToolTipIcon.Info, null));
