@@ -46,8 +46,9 @@ namespace Server
                 {
                     var body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
                     var answer = Answer(context.Request.Url.AbsolutePath.Trim('/'), body);
-                    Console.WriteLine($"{context.Request.Url.AbsolutePath} {body} -> {answer}");
-                    var bytes = Encoding.UTF8.GetBytes(JsonFormatter.Default.Format(answer));
+                    var json = JsonFormatter.Default.Format(answer);
+                    Console.WriteLine($"{context.Request.Url.AbsolutePath} {body} -> {json}");
+                    var bytes = Encoding.UTF8.GetBytes(json);
                     response.ContentType = "application/json";
                     response.OutputStream.Write(bytes, 0, bytes.Length);
                 }
