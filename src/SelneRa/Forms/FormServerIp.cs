@@ -63,7 +63,7 @@ namespace SelneRa.Forms
                 // Sample calculation 5 × 10; only a reply with C equal to 50 counts as a working
                 // connection.
                 var grpcRequest = new Multiply_Request { A = 5, B = 10 };
-                var response = await GrpsOverJson.Multiply_Func_Json(grpcRequest, ip);
+                var response = await GrpcOverJson.Multiply_Func_Json(grpcRequest, ip);
 
                 var test_response_c = response?.C ?? 999;
                 // A null response also fails here, because null is not equal to 50.

@@ -175,7 +175,7 @@ namespace SelneRa.Forms
                 SaveIpAddress(ip);
                 // Only a reply with C equal to 50 (5 × 10) passes; a null reply fails too.
                 var grpcRequest = new Multiply_Request { A = 5, B = 10 };
-                var response = await GrpsOverJson.Multiply_Func_Json(grpcRequest);
+                var response = await GrpcOverJson.Multiply_Func_Json(grpcRequest);
 
                 var test_response_c = response?.C ?? 999;
                 if (response?.C != 50)

@@ -56,7 +56,7 @@ namespace SelneRa.MyGrpc
                     + List("Пассивные", request.PassiveDocuments.Select(d => d.FullFileName));
                 LastRequestText_Change?.Invoke();
 
-                var response = await GrpsOverJson.HistorySave_Func_Json(request, cancellationToken);
+                var response = await GrpcOverJson.HistorySave_Func_Json(request, cancellationToken);
                 LastQueryException = null;
                 LastResponseText = MySettings.appSettings.Form_checkBoxDebug ? JsonFormatter.Default.Format(response)
                     : $"Принято: {response.CountOk}, ошибок: {response.CountErrors}\r\n"

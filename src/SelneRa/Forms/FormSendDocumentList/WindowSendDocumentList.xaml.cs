@@ -175,7 +175,7 @@ namespace SelneRa.Forms.FormSendDocumentList
                 grpcRequest.B = 10;
 
                 // Отправляем запрос
-                var response = await GrpsOverJson.Multiply_Func_Json(grpcRequest);
+                var response = await GrpcOverJson.Multiply_Func_Json(grpcRequest);
                 // Получаем результат
                 int result = response?.C ?? 999;
                 // The C value of 999 set above is not what decides success; only this check does.

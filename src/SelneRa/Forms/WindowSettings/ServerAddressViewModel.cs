@@ -110,7 +110,7 @@ namespace SelneRa.Forms.WindowSettings
 
                 // The connection is made to whatever address settings currently hold, not the text
                 // in the box.
-                var textJsonRex = await MyGrpc.GrpsOverJson.TestFunc_Json(textJsonReq);
+                var textJsonRex = await MyGrpc.GrpcOverJson.TestFunc_Json(textJsonReq);
 
                 ConnectionStatus = $"Подключение успешно к «{MySettings.appSettings.ServerAddress}», «{JsonSerializer.Serialize(textJsonRex)}»!";
             }

@@ -13,7 +13,7 @@ namespace SelneRa.MyGrpc
     /// server address, or to the one given for a test, plus "/" and the method's name. A failed status
     /// or an unreachable server throws.
     /// </summary>
-    public static class GrpsOverJson
+    public static class GrpcOverJson
     {
         private static readonly HttpClient httpClient = new HttpClient();
 
