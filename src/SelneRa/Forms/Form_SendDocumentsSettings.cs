@@ -28,7 +28,7 @@ namespace SelneRa.Forms
             // Controls must exist before the update calls and event hookups below use them.
             InitializeComponent();
 
-            textBoxReqeust_update();
+            textBoxRequest_update();
             textBoxResponse_update();
 
             this.Controls.Add(textBoxRequest);
@@ -70,13 +70,13 @@ namespace SelneRa.Forms
             MySettings.appSettings.SendOpenedDocumentsToServer = checkBoxRequesting.Checked;
         }
 
-        public void textBoxReqeust_update()
+        public void textBoxRequest_update()
         {
             // The history service can raise its change events from a background thread, so the
             // update is marshalled to the UI thread before touching the text box.
             if (InvokeRequired)
             {
-                Invoke(new Action(textBoxReqeust_update));
+                Invoke(new Action(textBoxRequest_update));
                 return;
             }
 
@@ -114,7 +114,7 @@ namespace SelneRa.Forms
             {
                 // forceUpdateManually true is the clear action; the Send button passes false.
                 await Service_HistorySave.sendData(forceUpdateManually: true);
-                textBoxReqeust_update();
+                textBoxRequest_update();
                 textBoxResponse_update();
 
                 // Refresh is marshalled to the UI thread as well.
@@ -127,7 +127,7 @@ namespace SelneRa.Forms
             Task.Run(async () =>
             {
                 await Service_HistorySave.sendData(forceUpdateManually: false);
-                textBoxReqeust_update();
+                textBoxRequest_update();
                 textBoxResponse_update();
 
                 Invoke(new Action(this.Refresh));
@@ -141,7 +141,7 @@ namespace SelneRa.Forms
 
         private void Service_HistorySave_LastRequestText_Change()
         {
-            textBoxReqeust_update();
+            textBoxRequest_update();
         }
 
         private void NotifyIcon1_BalloonTipClicked(object sender, EventArgs e)

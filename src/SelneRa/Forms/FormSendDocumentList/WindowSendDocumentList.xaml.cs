@@ -62,11 +62,11 @@ namespace SelneRa.Forms.FormSendDocumentList
             MySettings.appSettings.SendOpenedDocumentsToServer = false;
         }
 
-        public void textBoxReqeust_update()
+        public void textBoxRequest_update()
         {
             if (this.Dispatcher.CheckAccess() == false)
             {
-                Dispatcher.Invoke(textBoxReqeust_update);
+                Dispatcher.Invoke(textBoxRequest_update);
                 return;
             }
 
@@ -108,7 +108,7 @@ namespace SelneRa.Forms.FormSendDocumentList
                 var cts = new System.Threading.CancellationTokenSource();
                 // The true argument requests the empty list, matching the button caption.
                 await MyGrpc.Service_HistorySave.sendData(cts.Token, true, false);
-                textBoxReqeust_update();
+                textBoxRequest_update();
                 textBoxResponse_update();
             });
         }
@@ -120,7 +120,7 @@ namespace SelneRa.Forms.FormSendDocumentList
             {
                 var cts = new System.Threading.CancellationTokenSource();
                 await MyGrpc.Service_HistorySave.sendData(cts.Token, false, false);
-                textBoxReqeust_update();
+                textBoxRequest_update();
                 textBoxResponse_update();
             });
         }
@@ -137,7 +137,7 @@ namespace SelneRa.Forms.FormSendDocumentList
 
         private void Service_HistorySave_LastRequestText_Change()
         {
-            textBoxReqeust_update();
+            textBoxRequest_update();
         }
 
         private void NotifyIcon1_BalloonTipClicked(object sender, EventArgs e)
