@@ -39,8 +39,8 @@ namespace SelneRa.Forms.FormSendDocumentList
                 Dispatcher.Invoke(Service_HistorySave_DebugSendingStateChange);
                 return;
             }
-            this.checkBoxDebug2.Text = Service_HistorySave.DebugSendingStateCounter.ToString() + ": " + Service_HistorySave.DebugSendingStateValue;
-            this.checkBoxDebug2.UpdateLayout();
+            this.textBoxDebugSendingState.Text = Service_HistorySave.DebugSendingStateCounter.ToString() + ": " + Service_HistorySave.DebugSendingStateValue;
+            this.textBoxDebugSendingState.UpdateLayout();
         }
 
         /// <summary>
@@ -87,12 +87,12 @@ namespace SelneRa.Forms.FormSendDocumentList
 
             try
             {
-                string st1 = "";
+                string exceptionText = "";
                 // A stored exception message is shown above the response, separated by three line
                 // breaks.
                 if (Service_HistorySave.LastQueryException != null)
-                    st1 = Service_HistorySave.LastQueryException.Message + "\r\n\r\n\r\n";
-                this.textBoxResponse.Text = st1 + MyGrpc.Service_HistorySave.LastResponseText;
+                    exceptionText = Service_HistorySave.LastQueryException.Message + "\r\n\r\n\r\n";
+                this.textBoxResponse.Text = exceptionText + MyGrpc.Service_HistorySave.LastResponseText;
             }
             catch (Exception) { }
         }
@@ -125,7 +125,7 @@ namespace SelneRa.Forms.FormSendDocumentList
             });
         }
 
-        private void Service_HistorySave_EventOnQueryException(Exception arg1, DateTime arg2)
+        private void Service_HistorySave_EventOnQueryException(Exception exception, DateTime time)
         {
             textBoxResponse_update();
         }
