@@ -65,10 +65,9 @@ namespace SelneRa.Forms
                 var grpcRequest = new Multiply_Request { A = 5, B = 10 };
                 var response = await GrpcOverJson.Multiply_Func_Json(grpcRequest, ip);
 
-                var test_response_c = response?.C ?? 999;
                 // A null response also fails here, because null is not equal to 50.
                 if (response?.C != 50)
-                    throw new Exception($"response?.C != 50");
+                    throw new Exception("response?.C != 50");
 
                 labelResult.Text = $"Получилось подключиться к: «{ip}»!";
                 labelResult.ForeColor = Color.Green;

@@ -177,9 +177,8 @@ namespace SelneRa.Forms
                 var grpcRequest = new Multiply_Request { A = 5, B = 10 };
                 var response = await GrpcOverJson.Multiply_Func_Json(grpcRequest);
 
-                var test_response_c = response?.C ?? 999;
                 if (response?.C != 50)
-                    throw new Exception($"response?.C != 50");
+                    throw new Exception("response?.C != 50");
 
                 textBoxRequest.Text = $"Получилось подключиться к: «{ip}»!";
                 textBoxRequest.ForeColor = Color.Green;

@@ -176,9 +176,6 @@ namespace SelneRa.Forms.FormSendDocumentList
 
                 // Отправляем запрос
                 var response = await GrpcOverJson.Multiply_Func_Json(grpcRequest);
-                // Получаем результат
-                int result = response?.C ?? 999;
-                // The C value of 999 set above is not what decides success; only this check does.
                 if (response?.C != 50)
                     throw new Exception("response?.C != 50");
 
