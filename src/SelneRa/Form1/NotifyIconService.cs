@@ -12,7 +12,7 @@ namespace SelneRa.Form1
         #region Свойства _______________________________________________
 
         private static Action lastCallback;
-        private static System.Windows.Forms.NotifyIcon notifyIcon1;
+        private static System.Windows.Forms.NotifyIcon notifyIcon;
 
         static private bool _enabled = false;
         static public bool Enabled
@@ -30,21 +30,21 @@ namespace SelneRa.Form1
                 _enabled = value;
                 if (_enabled)
                 {
-                    notifyIcon1 = new System.Windows.Forms.NotifyIcon()
+                    notifyIcon = new System.Windows.Forms.NotifyIcon()
                     {
                         Visible = true,
                         Icon = System.Drawing.SystemIcons.Information,
                         BalloonTipTitle = "Inventor Add-in",
                         BalloonTipText = "Add-in успешно загружен!"
                     };
-                    notifyIcon1.BalloonTipClicked += (sender, e) => lastCallback?.Invoke();
+                    notifyIcon.BalloonTipClicked += (sender, e) => lastCallback?.Invoke();
                 }
                 else
                 {
                     // Disposing the icon removes it from the tray; the field is then cleared so
                     // ShowBalloonTip throws instead of using a disposed icon.
-                    notifyIcon1?.Dispose();
-                    notifyIcon1 = null;
+                    notifyIcon?.Dispose();
+                    notifyIcon = null;
                 }
 
             }
@@ -60,12 +60,12 @@ namespace SelneRa.Form1
             Action callback = null) // Добавляем опциональный параметр
 
         {
-            if (notifyIcon1 == null)
-                throw new Exception("notifyIcon1 is null");
+            if (notifyIcon == null)
+                throw new Exception("notifyIcon is null");
             // Only the most recent callback is kept and called on a click of the balloon; showing a
             // new tip replaces the previous one.
             lastCallback = callback;
-            notifyIcon1.ShowBalloonTip(timeout, tipTitle, tipText, tipIcon);
+            notifyIcon.ShowBalloonTip(timeout, tipTitle, tipText, tipIcon);
         }
     }
 }
