@@ -49,10 +49,10 @@ namespace SelneRa.Tests
 
             var changes = 0;
             Action changed = () => changes++;
-            ConsoleCapturer.textWriter0.Changed += changed;
+            ConsoleCapturer.textWriter.Changed += changed;
             Console.WriteLine("строка в консоли");
-            ConsoleCapturer.textWriter0.Changed -= changed;
-            Assert.Contains("строка в консоли", ConsoleCapturer.textWriter0.GetText());
+            ConsoleCapturer.textWriter.Changed -= changed;
+            Assert.Contains("строка в консоли", ConsoleCapturer.textWriter.GetText());
             Assert.True(changes > 0);
 
             var clicked = false;

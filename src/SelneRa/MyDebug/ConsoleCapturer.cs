@@ -5,17 +5,17 @@ using System.Text;
 namespace SelneRa.MyDebug
 {
     /// <summary>
-    /// While started, everything written to Console is kept in textWriter0 for the console window.
+    /// While started, everything written to Console is kept in textWriter for the console window.
     /// </summary>
     public static class ConsoleCapturer
     {
-        public static readonly CapturedText textWriter0 = new CapturedText();
+        public static readonly CapturedText textWriter = new CapturedText();
         private static TextWriter originalOut;
 
         public static void Start()
         {
             originalOut = Console.Out;
-            Console.SetOut(textWriter0);
+            Console.SetOut(textWriter);
         }
 
         public static void Stop()

@@ -42,16 +42,16 @@ namespace SelneRa.Forms.WindowConsoleOut
 
             // The initial call below fills the box with text captured before the window opened, so
             // subscribing first and then reading avoids missing earlier output.
-            MyDebug.ConsoleCapturer.textWriter0.Changed += TextWriter0_Changed;
+            MyDebug.ConsoleCapturer.textWriter.Changed += TextWriter_Changed;
 
-            TextWriter0_Changed();
+            TextWriter_Changed();
         }
 
-        private void TextWriter0_Changed()
+        private void TextWriter_Changed()
         {
             // Replaces the whole text with the capturer's full buffer on every change, which
             // overwrites anything AddConsoleMessage has written.
-            ConsoleTextBox.Text = MyDebug.ConsoleCapturer.textWriter0.GetText();
+            ConsoleTextBox.Text = MyDebug.ConsoleCapturer.textWriter.GetText();
         }
 
 
@@ -86,7 +86,7 @@ namespace SelneRa.Forms.WindowConsoleOut
         {
             // The capturer is static, so without this the closed window would keep receiving
             // updates.
-            MyDebug.ConsoleCapturer.textWriter0.Changed -= TextWriter0_Changed;
+            MyDebug.ConsoleCapturer.textWriter.Changed -= TextWriter_Changed;
         }
 
         #endregion ______________________________________________________ ок
