@@ -104,15 +104,15 @@ namespace SelneRa.Forms.WindowSettings
 
             try
             {
-                var textJsonReq = new Caldetor.TestRequest();
+                var testRequest = new Caldetor.TestRequest();
 
-                textJsonReq.UserName = "userName";
+                testRequest.UserName = "userName";
 
                 // The connection is made to whatever address settings currently hold, not the text
                 // in the box.
-                var textJsonRex = await MyGrpc.GrpcOverJson.TestFunc_Json(textJsonReq);
+                var testResponse = await MyGrpc.GrpcOverJson.TestFunc_Json(testRequest);
 
-                ConnectionStatus = $"Подключение успешно к «{MySettings.appSettings.ServerAddress}», «{JsonSerializer.Serialize(textJsonRex)}»!";
+                ConnectionStatus = $"Подключение успешно к «{MySettings.appSettings.ServerAddress}», «{JsonSerializer.Serialize(testResponse)}»!";
             }
             catch (Exception ex)
             {
