@@ -57,7 +57,7 @@ namespace SelneRa.Form1
             string tipTitle,
             string tipText,
             ToolTipIcon tipIcon,
-            Action callback = null) // Добавляем опциональный параметр
+            Action callback = null)
 
         {
             if (notifyIcon == null)

@@ -79,7 +79,7 @@ namespace SelneRa.Forms.WindowConsoleOut
             ConsoleTextBox.ScrollToEnd();
         }
 
-        #endregion ______________________________________________________ ок
+        #endregion ______________________________________________________
 
         #region из формы ________________________________________________________________________________
         private void Window_Closed(object sender, EventArgs e)
@@ -89,7 +89,7 @@ namespace SelneRa.Forms.WindowConsoleOut
             MyDebug.ConsoleCapturer.textWriter.Changed -= TextWriter_Changed;
         }
 
-        #endregion ______________________________________________________ ок
+        #endregion ______________________________________________________
 
         #region из модуля _______________________________________________________________________________
         private void Grid_PreviewKeyUp(object sender, KeyEventArgs e)
@@ -100,6 +100,6 @@ namespace SelneRa.Forms.WindowConsoleOut
             }
         }
 
-        #endregion ______________________________________________________ ок
+        #endregion ______________________________________________________
     }
 }
