@@ -223,7 +223,6 @@ namespace SelneRa.Forms
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form_SendDocumentsSettings));
             this.SuspendLayout();
 
             this.Text = "Change Server IP";
