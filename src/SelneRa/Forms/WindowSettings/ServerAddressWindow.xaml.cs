@@ -44,10 +44,10 @@ public partial class ServerAddressWindow : Window
         // unchanged.
         if (e.AddedItems.Count < 1)
             return;
-        var str = (string?)e.AddedItems[0];
-        if (str == null)
+        var address = (string)e.AddedItems[0];
+        if (address == null)
             return;
-        MySettings.appSettings.ServerAddress = str;
+        MySettings.appSettings.ServerAddress = address;
     }
 
     private void Window_Closed(object sender, EventArgs e)
